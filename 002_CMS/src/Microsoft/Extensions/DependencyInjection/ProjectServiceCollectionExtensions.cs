@@ -1,3 +1,4 @@
+using CMS.Environment;
 using CMS.Project;
 using CMS.Project.Abstractions;
 using CMS.Project.ResolutionStrategy;
@@ -15,6 +16,8 @@ public static class ProjectServiceCollectionExtensions
         services.AddScoped<IProjectAccessor, ProjectAccessor>();
         services.AddScoped<IProjectContext, ProjectContext>();
         services.AddTransient<IProjectBuilder, ProjectBuilder>();
+        services.AddTransient<IProjectFile, JsonProjectFile>();
+        services.AddSingleton<AppEnvironment>();
         // A singleton, so every scope sees the same stored projects.
         services.AddSingleton<IProjectStorage, InMemoryProjectStorage>();
         services.AddSingleton<ProjectRunner>();

@@ -1,0 +1,6 @@
+namespace CMS.Plugin.WareCmsUtilityApi.Domain.Data;
+
+public interface ICMSPluginDbSchemaMigrator
+{
+    Task MigrateAsync();
+}

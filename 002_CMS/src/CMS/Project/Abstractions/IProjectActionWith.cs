@@ -1,0 +1,6 @@
+namespace CMS.Project.Abstractions;
+
+public interface IProjectActionWith
+{
+    Project? Project { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace CMS.Project.Abstractions;
+
+public interface IProjectCleanUnit
+{
+    Task CleanAsync(Project project, IList<string> ids);
+}

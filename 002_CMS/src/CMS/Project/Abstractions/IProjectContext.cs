@@ -1,0 +1,6 @@
+namespace CMS.Project.Abstractions;
+
+public interface IProjectContext
+{
+    Project? Project { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace CMS.Project.Abstractions;
+
+public interface IProjectResolutionStrategy
+{
+    ValueTask<Project?> ResolveProjectAsync(IServiceProvider serviceProvider);
+}

@@ -1,0 +1,10 @@
+namespace CMS.Project.Abstractions;
+
+public interface IProjectRunner
+{
+    Project? Project { get; }
+
+    Task RunAsync(Project project);
+
+    Task StopAsync();
+}

@@ -1,0 +1,8 @@
+namespace CMS.Project.Abstractions;
+
+public interface IProjectServiceRunner
+{
+    Task StartServicesAsync();
+
+    Task StopServicesAsync();
+}

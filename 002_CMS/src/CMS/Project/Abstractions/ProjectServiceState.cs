@@ -1,0 +1,7 @@
+namespace CMS.Project.Abstractions;
+
+public enum ProjectServiceState
+{
+    Stopped,
+    Started
+}
