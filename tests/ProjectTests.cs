@@ -6,10 +6,18 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Tests;
 
-public class ProjectTests
+public class ProjectTests : IDisposable
 {
     private readonly List<string> _log = new();
     private readonly string _dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+        if (Directory.Exists(_dir))
+        {
+            Directory.Delete(_dir, true);
+        }
+    }
 
     private IServiceProvider Provider(Action<ProjectOptions>? setup = null, Action<IServiceCollection>? add = null)
     {
