@@ -136,11 +136,10 @@ public class ProjectTests : IDisposable
             .AddSingleton<IProjectCleanUnit>(new LogCleanUnit(_log)));
         var project = new Project("a.cmsproj", ProjectInfo.NewInfo());
         var cleaner = provider.GetRequiredService<IProjectCleaner>();
-        cleaner.Project = project;
 
         await cleaner.CleanAsync(project, new[] { "x" });
 
-        Assert.Equal(new[] { "clean a x", "clean a x" }, _log);
+        Assert.Equal(new[] { "clean a x a", "clean a x a" }, _log);
     }
 
     [Fact]
@@ -225,11 +224,13 @@ public class ProjectTests : IDisposable
             Notes = await File.ReadAllTextAsync(Path.Combine(tempPath, ids![0]));
     }
 
-    private class LogCleanUnit(List<string> log) : IProjectCleanUnit
+    private class LogCleanUnit(List<string> log) : IProjectCleanUnit, IProjectActionWith
     {
+        public Project? Project { get; set; }
+
         public Task CleanAsync(Project project, IList<string> ids)
         {
-            log.Add($"clean {project.Name} {string.Join(",", ids)}");
+            log.Add($"clean {project.Name} {string.Join(",", ids)} {Project?.Name}");
             return Task.CompletedTask;
         }
     }

@@ -25,7 +25,7 @@ public class ProjectCleaner : ProjectWorker, IProjectCleaner
         {
             if (cleanUnit is IProjectActionWith projectActionWith)
             {
-                projectActionWith.Project = Project;
+                projectActionWith.Project = project;
             }
 
             await cleanUnit.CleanAsync(project, ids);
