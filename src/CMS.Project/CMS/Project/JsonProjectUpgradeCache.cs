@@ -69,7 +69,7 @@ public class JsonProjectUpgradeCache : IProjectUpgradedCache
     /// <summary>
     /// An unknown id is ignored. Nothing reaches disk until SaveCache.
     /// </summary>
-    public void Remote(string projectId)
+    public void Remove(string projectId)
     {
         if (_projectCache.ContainsKey(projectId))
         {

@@ -6,7 +6,7 @@ public interface IProjectUpgradedCache
 
     void AddOrUpdate(Project project);
 
-    void Remote(string projectId);
+    void Remove(string projectId);
 
     void LoadCache();
 
