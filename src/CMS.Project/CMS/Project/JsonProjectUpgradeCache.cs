@@ -36,15 +36,15 @@ public class JsonProjectUpgradeCache : IProjectUpgradedCache
             // Entries loaded from disk carry only a hash. A match turns the entry into an
             // in-memory one that holds the project, so later checks skip rehashing.
             var hash = project.GetFileHash();
-            var flag = cacheItem.FileHash == hash;
-            if (flag)
+            var matches = cacheItem.FileHash == hash;
+            if (matches)
             {
                 cacheItem.LocalCache = false;
                 cacheItem.Project = project;
                 cacheItem.FileHash = hash;
             }
 
-            return flag;
+            return matches;
         }
 
         // In-memory entries compare path, id and version only, without rereading the file.

@@ -35,8 +35,7 @@ public class ProjectAccessor : IProjectAccessor
         {
             foreach (var strategy in _options.ResolutionStrategies)
             {
-                var project = await strategy.ResolveProjectAsync(_serviceProvider);
-                Project = project;
+                Project = await strategy.ResolveProjectAsync(_serviceProvider);
                 if (Project != null)
                 {
                     break;

@@ -41,8 +41,7 @@ public class ProjectBuilder : IProjectBuilder
             throw new ArgumentException($"{filePath} is exist");
         }
 
-        var project = await InitProjectFileAsync(filePath);
-        return project;
+        return await InitProjectFileAsync(filePath);
     }
 
     public IProjectBuilder SetPassword(string password)

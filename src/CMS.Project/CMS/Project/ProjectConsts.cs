@@ -40,7 +40,7 @@ public static class ProjectConsts
     /// </summary>
     public static string GetVersionFromAssembly()
     {
-        var assembly = System.Reflection.Assembly.GetExecutingAssembly();
+        var assembly = Assembly.GetExecutingAssembly();
         var version = assembly.GetName().Version;
         if (version == null)
         {

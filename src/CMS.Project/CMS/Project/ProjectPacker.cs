@@ -32,19 +32,19 @@ public class ProjectPacker : ProjectWorker, IProjectPacker
         var projectFile = ServiceProvider.GetRequiredService<IProjectFile>();
         var info = await projectFile.GetProjectInfoAsync(Project.FilePath);
 
-        File.WriteAllText(Path.Combine(tempPath, "id"), info.Id.ToString());
+        File.WriteAllText(Path.Combine(tempPath, "id"), info.Id);
         var fileUnits = ServiceProvider.GetRequiredService<IEnumerable<IProjectPackerFileUnit>>();
 
         // Distinct drops an instance registered twice, so it packs only once.
         var fileUnitList = fileUnits.Distinct().ToList();
-        foreach (var file in fileUnitList)
+        foreach (var fileUnit in fileUnitList)
         {
-            if (file is IProjectActionWith projectActionWith)
+            if (fileUnit is IProjectActionWith projectActionWith)
             {
                 projectActionWith.Project = Project;
             }
 
-            await file.PackFilesAsync(tempPath, ids);
+            await fileUnit.PackFilesAsync(tempPath, ids);
         }
 
         var path = Path.Combine(outputPath, $"{Project.Name}_{DateTime.Now:yyyyMMddHHmmss}{ProjectConsts.ProjectBackupFileExtension}");
