@@ -25,14 +25,14 @@ public class ProjectUnpacker : ProjectWorker, IProjectUnpacker
         ZipFile.ExtractToDirectory(backupFilePath, tempPath);
 
         var fileUnits = ServiceProvider.GetServices<IProjectPackerFileUnit>().Distinct();
-        foreach (var file in fileUnits)
+        foreach (var fileUnit in fileUnits)
         {
-            if (file is IProjectActionWith projectActionWith)
+            if (fileUnit is IProjectActionWith projectActionWith)
             {
                 projectActionWith.Project = Project;
             }
 
-            await file.UnpackFilesAsync(tempPath, ids);
+            await fileUnit.UnpackFilesAsync(tempPath, ids);
         }
 
         Directory.Delete(tempPath, true);
